@@ -5,7 +5,7 @@ using CustomBrushesMini.Helpers;
 using CustomBrushesMini.PDN;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using PaintDotNet.UserBlendOps;
+using static PaintDotNet.UserBlendOps;
 
 namespace CustomBrushesMini.Controls
 {
