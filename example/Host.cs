@@ -10,7 +10,8 @@ using PaintDotNet.Effects;
 
 /// <summary>
 /// Does the host's part with the plug-in: Host.exe PICTURE.png RESULT.png [COLOUR] opens the
-/// effect's dialog over the picture and, on OK, saves the picture with the painting over it.
+/// effect's dialog over the picture and, on OK, saves the picture with the painting over it;
+/// Host.exe BRUSH.gbr RESULT.png opens the file through the plug-in's file type and saves it.
 /// </summary>
 public static class Host
 {
@@ -26,6 +27,22 @@ public static class Host
         {
             Console.Error.WriteLine("Usage: Host.exe PICTURE.png RESULT.png [COLOUR]");
             return 2;
+        }
+        FileType fileType = FindFileType(Path.GetExtension(args[0]));
+        if (fileType != null)
+        {
+            try
+            {
+                using (Stream input = File.OpenRead(args[0]))
+                    fileType.Load(input).Image.Save(args[1], ImageFormat.Png);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 1;
+            }
+            Console.WriteLine("Wrote " + args[1]);
+            return 0;
         }
         Color colour = args.Length > 2 ? ColorTranslator.FromHtml(args[2]) : Color.Black;
         string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
@@ -45,6 +62,24 @@ public static class Host
         result.CreateAliasedBitmap().Save(args[1], ImageFormat.Png);
         Console.WriteLine("Wrote " + args[1]);
         return 0;
+    }
+
+    /// <summary>
+    /// Looks through the plug-in's file type factories for a file type with the extension.
+    /// </summary>
+    public static FileType FindFileType(string extension)
+    {
+        foreach (Type type in typeof(CustomBrushesMiniEffect).Assembly.GetTypes())
+        {
+            if (!typeof(IFileTypeFactory).IsAssignableFrom(type))
+                continue;
+            foreach (FileType fileType in ((IFileTypeFactory)Activator.CreateInstance(type)).GetFileTypeInstances())
+            {
+                if (Array.IndexOf(fileType.Extensions, extension.ToLowerInvariant()) >= 0)
+                    return fileType;
+            }
+        }
+        return null;
     }
 
     public static Effect CreateEffect(Color primaryColour, string userDataDirectory)

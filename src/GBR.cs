@@ -74,4 +74,15 @@ namespace CustomBrushesMini
             }
         }
     }
+
+    /// <summary>
+    /// Hands the plug-in's file types to the host.
+    /// </summary>
+    public class GBRFactory : IFileTypeFactory
+    {
+        public FileType[] GetFileTypeInstances()
+        {
+            return new FileType[] { new GBR() };
+        }
+    }
 }
