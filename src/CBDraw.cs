@@ -22,6 +22,7 @@ namespace CustomBrushesMini
         private readonly ToolStripComboBox modeList = new ToolStripComboBox();
         private readonly ToolStripNumericUpDown sizeBox = new ToolStripNumericUpDown();
         private readonly ToolStripNumericUpDown speedBox = new ToolStripNumericUpDown();
+        private readonly ToolStripLabel updateLabel = new ToolStripLabel("A newer version is available.");
 
         public CBDraw()
         {
@@ -69,15 +70,30 @@ namespace CustomBrushesMini
                 new ToolStripButton("Redo", null, delegate { canvas.Redo(); }),
                 new ToolStripButton("Reset", null, delegate { canvas.Reset(); }),
                 new ToolStripButton("OK", null, OK_Click),
-                new ToolStripButton("Cancel", null, delegate { DialogResult = DialogResult.Cancel; })
+                new ToolStripButton("Cancel", null, delegate { DialogResult = DialogResult.Cancel; }),
+                updateLabel
             });
+            updateLabel.Visible = false;
 
             canvas.Dock = DockStyle.Fill;
             // Runs after the canvas's own Load handler, which sets a blank background.
             canvas.Load += Canvas_Load;
             Controls.Add(canvas);
             Controls.Add(toolStrip);
-            ClientSize = new Size(800, 600);
+            ClientSize = new Size(960, 600);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            try
+            {
+                updateLabel.Visible = UpdateManager.IsAvailable();
+            }
+            catch
+            {
+                // No network or no number: the dialog opens as usual.
+            }
         }
 
         private void UpdateBrushInfo()
