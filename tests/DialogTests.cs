@@ -112,4 +112,34 @@ public class DialogTests
             Assert.Equal(OpenedDialog.White, At(result, 100, 100));
         }
     }
+
+    [Fact]
+    public void ZoomShowsTheWholeWidthThatTenDoesNotDivide()
+    {
+        using (OpenedDialog opened = new OpenedDialog(805, 5))
+        {
+            ((TrackBar)opened.Canvas.Controls.Find("zoomControl", true)[0]).Value = 20;
+            Control imageCanvas = opened.Canvas.Controls.Find("imageCanvas", true)[0];
+            Assert.Equal(new Size(1610, 10), imageCanvas.Size);
+        }
+    }
+
+    [Fact]
+    public void UndoAfterUndoAndPaintGoesBackOneStroke()
+    {
+        using (OpenedDialog opened = new OpenedDialog())
+        {
+            opened.Stroke(new Point(50, 50));
+            Thread.Sleep(850);
+            opened.Stroke(new Point(150, 50));
+            opened.Item("Undo").PerformClick();
+            Thread.Sleep(850);
+            opened.Stroke(new Point(100, 150));
+            opened.Item("Undo").PerformClick();
+
+            Assert.Equal(OpenedDialog.Red, opened.Painted(50, 50));
+            Assert.Equal(0, opened.Painted(150, 50));
+            Assert.Equal(0, opened.Painted(100, 150));
+        }
+    }
 }

@@ -260,12 +260,10 @@ namespace CustomBrushesMini.Controls
         {
             try
             {
-                // After an undo, a new save drops the whole history, not just the redo entries, so
-                // the new snapshot becomes the only entry.
+                // After an undo, a new save drops the redo entries after the current position.
                 if (HistoryPos != History.Count - 1) // if we're not at the front, we need to clear.
                 {
-                    History.Clear();
-                    HistoryPos = -1;
+                    History.RemoveRange(HistoryPos + 1, History.Count - HistoryPos - 1);
                 }
                 // The counter only increases, so each snapshot in this instance gets its own file
                 // name.
@@ -333,13 +331,13 @@ namespace CustomBrushesMini.Controls
 
         public void Zoom()
         {
-            // Integer division runs before the multiply, so an 805-pixel-wide canvas at zoom 10
-            // shows as 800 control pixels.
-            int width = CanvasImage.Width/10;
-            int height = CanvasImage.Height/10;
+            // Multiplies before dividing, so an 805-pixel-wide canvas at zoom 10 shows as 805
+            // control pixels, as Translate maps them back.
+            int width = CanvasImage.Width*zoomControl.Value;
+            int height = CanvasImage.Height*zoomControl.Value;
 
-            imageCanvas.Width = width*zoomControl.Value;
-            imageCanvas.Height = height*zoomControl.Value;
+            imageCanvas.Width = width/10;
+            imageCanvas.Height = height/10;
 
 
             Point point = Point.Empty;
