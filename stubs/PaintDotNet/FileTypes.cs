@@ -20,11 +20,8 @@ namespace PaintDotNet
     {
         protected FileType(string name, FileTypeFlags flags, string[] extensions)
         {
-            Name = name;
             Extensions = extensions;
         }
-
-        public string Name { get; private set; }
 
         public string[] Extensions { get; private set; }
 
