@@ -69,7 +69,9 @@ namespace CustomBrushesMini
                             b.SetPixel(x, y, clr);
                         }
                     }
-                    return Document.FromImage(b);
+                    // The document copies the pixels, so the bitmap is released once it is made.
+                    using (b)
+                        return Document.FromImage(b);
                 default: throw new Exception("Unknown colour depth.");
             }
         }

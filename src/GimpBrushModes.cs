@@ -13,7 +13,9 @@ namespace CustomBrushesMini
         public override SizeBrush RenderBrush(Image brush)
         {
             ColorBgra clr = ColorBgra.FromColor(this.PrimaryColour);
-            Surface s = Surface.CopyFromBitmap(new Bitmap(brush));
+            Surface s;
+            using (Bitmap copy = new Bitmap(brush))
+                s = Surface.CopyFromBitmap(copy);
             for (int y = 0; y < s.Height; y++)
             {
                 for (int x = 0; x < s.Width; x++)
@@ -29,9 +31,11 @@ namespace CustomBrushesMini
                     s[x, y] = clr2;
                 }
             }
-            // The bitmap is created as an alias of the surface, yet the surface is disposed right
-            // after.
-            SizeBrush b = new SizeBrush(s.CreateAliasedBitmap());
+            // SizeBrush copies the aliased bitmap in its constructor, so the alias and the surface
+            // can be released right after.
+            SizeBrush b;
+            using (Bitmap alias = s.CreateAliasedBitmap())
+                b = new SizeBrush(alias);
             s.Dispose();
             return b;
         }
@@ -39,7 +43,9 @@ namespace CustomBrushesMini
         public override void DrawBrush(Surface scratch, Image brush, Size size,
             Point brushLoc)
         {
-            scratch.CopySurface(Surface.CopyFromBitmap(new Bitmap(brush, size)));
+            using (Bitmap sized = new Bitmap(brush, size))
+            using (Surface stamp = Surface.CopyFromBitmap(sized))
+                scratch.CopySurface(stamp);
         }
     }
 
@@ -59,7 +65,9 @@ namespace CustomBrushesMini
         public override void DrawBrush(Surface scratch, Image brush,
             Size size, Point brushLoc)
         {
-            scratch.CopySurface(Surface.CopyFromBitmap(new Bitmap(brush, size)));
+            using (Bitmap sized = new Bitmap(brush, size))
+            using (Surface stamp = Surface.CopyFromBitmap(sized))
+                scratch.CopySurface(stamp);
         }
     }
 }

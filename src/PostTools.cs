@@ -21,20 +21,26 @@ public static class PostTools
         byte[] bytes = Encoding.UTF8.GetBytes(parameters);
         // The content length has to be set before the request stream is opened.
         req.ContentLength = bytes.Length;
-        Stream os = req.GetRequestStream();
-        os.Write(bytes, 0, bytes.Length); // Push it out there
-        os.Close();
+        using (Stream os = req.GetRequestStream())
+        {
+            os.Write(bytes, 0, bytes.Length); // Push it out there
+            os.Close();
+        }
 
         // GetResponse throws on HTTP error statuses, so the null check only covers a missing
         // response.
-        WebResponse resp = req.GetResponse();
-        if (resp == null)
-            throw new Exception("Bad response from server.");
+        using (WebResponse resp = req.GetResponse())
+        {
+            if (resp == null)
+                throw new Exception("Bad response from server.");
 
-        StreamReader sr = new StreamReader(resp.GetResponseStream());
-        string s = sr.ReadToEnd();
-        sr.Close();
-        return s;
+            using (StreamReader sr = new StreamReader(resp.GetResponseStream()))
+            {
+                string s = sr.ReadToEnd();
+                sr.Close();
+                return s;
+            }
+        }
     }
 
     /// <summary>

@@ -78,9 +78,9 @@ namespace CustomBrushesMini.Controls
             if (CanvasImage == null)
                 return;
 
-            Image img = new Bitmap(CanvasImage.CreateAliasedBitmap());
-
-            e.Graphics.DrawImage(img, 0, 0, imageCanvas.Width, imageCanvas.Height);
+            using (Bitmap alias = CanvasImage.CreateAliasedBitmap())
+            using (Image img = new Bitmap(alias))
+                e.Graphics.DrawImage(img, 0, 0, imageCanvas.Width, imageCanvas.Height);
         }
 
         /// <summary>
@@ -268,26 +268,28 @@ namespace CustomBrushesMini.Controls
                 // The counter only increases, so each snapshot in this instance gets its own file
                 // name.
                 string name = "uds" + UndoFileUName + ".chs";
-                var fs = new System.IO.FileStream((System.IO.Path.Combine(CBInfo.HistoryDirectory, name)),
-                                                  System.IO.FileMode.Create);
-                var bw = new System.IO.BinaryWriter(fs);
-
-                // File layout is width and height as Int32, then width*height BGRA UInt32 values
-                // row by row. SetCanvasToHistory reads the same order.
-                bw.Write(CanvasImage.Width);
-                bw.Write(CanvasImage.Height);
-                for (int y = 0; y < CanvasImage.Height; y++)
+                using (var fs = new System.IO.FileStream((System.IO.Path.Combine(CBInfo.HistoryDirectory, name)),
+                                                         System.IO.FileMode.Create))
                 {
-                    for (int x = 0; x < CanvasImage.Width; x++)
-                    {
-                        bw.Write(CanvasImage[x, y].Bgra);
-                    }
-                }
+                    var bw = new System.IO.BinaryWriter(fs);
 
-                bw.Flush();
-                fs.Flush();
-                fs.Close();
-                fs.Dispose();
+                    // File layout is width and height as Int32, then width*height BGRA UInt32
+                    // values row by row. SetCanvasToHistory reads the same order.
+                    bw.Write(CanvasImage.Width);
+                    bw.Write(CanvasImage.Height);
+                    for (int y = 0; y < CanvasImage.Height; y++)
+                    {
+                        for (int x = 0; x < CanvasImage.Width; x++)
+                        {
+                            bw.Write(CanvasImage[x, y].Bgra);
+                        }
+                    }
+
+                    bw.Flush();
+                    fs.Flush();
+                    fs.Close();
+                    fs.Dispose();
+                }
 
                 UndoFileUName++;
                 History.Add(name);
@@ -302,27 +304,29 @@ namespace CustomBrushesMini.Controls
         private void SetCanvasToHistory()
         {
             string filepath = System.IO.Path.Combine(CBInfo.HistoryDirectory, History[HistoryPos]);
-            var fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
-            var br = new System.IO.BinaryReader(fs);
-
-            int width = br.ReadInt32();
-            int height = br.ReadInt32();
-            using (var saved = new Surface(width, height))
+            using (var fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open))
             {
-                for (int y = 0; y < height; y++)
+                var br = new System.IO.BinaryReader(fs);
+
+                int width = br.ReadInt32();
+                int height = br.ReadInt32();
+                using (var saved = new Surface(width, height))
                 {
-                    for (int x = 0; x < width; x++)
+                    for (int y = 0; y < height; y++)
                     {
-                        saved[x, y] = ColorBgra.FromUInt32(br.ReadUInt32());
+                        for (int x = 0; x < width; x++)
+                        {
+                            saved[x, y] = ColorBgra.FromUInt32(br.ReadUInt32());
+                        }
                     }
+                    // The snapshot is copied into the existing surface rather than replacing
+                    // CanvasImage.
+                    CanvasImage.CopySurface(saved);
                 }
-                // The snapshot is copied into the existing surface rather than replacing
-                // CanvasImage.
-                CanvasImage.CopySurface(saved);
+                fs.Flush();
+                fs.Close();
+                fs.Dispose();
             }
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
         }
 
         private void imageCanvas_MouseLeave(object sender, EventArgs e)
@@ -399,7 +403,8 @@ namespace CustomBrushesMini.Controls
         {
             // Clears to a blank surface of the same size, then saves a snapshot so the clear can
             // be undone.
-            CanvasImage.CopySurface(new Surface(CanvasImage.Size));
+            using (var blank = new Surface(CanvasImage.Size))
+                CanvasImage.CopySurface(blank);
             imageCanvas.Invalidate();
             UndoSave();
         }

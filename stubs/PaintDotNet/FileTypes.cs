@@ -37,9 +37,12 @@ namespace PaintDotNet
     {
         public Bitmap Image { get; private set; }
 
+        /// <summary>
+        /// A document with its own copy of the image's pixels.
+        /// </summary>
         public static Document FromImage(Bitmap image)
         {
-            return new Document { Image = image };
+            return new Document { Image = (Bitmap)image.Clone() };
         }
     }
 }
