@@ -30,7 +30,7 @@ namespace CustomBrushesMini.Controls {
             this.imageCanvas.BackgroundImage = Resources.transtile;
             this.imageCanvas.Location = new Point(3, 3);
             this.imageCanvas.Name = "imageCanvas";
-            this.imageCanvas.Size = new Size(0x124, 0xf3);
+            this.imageCanvas.Size = new Size(292, 243);
             this.imageCanvas.SizeMode = PictureBoxSizeMode.StretchImage;
             this.imageCanvas.TabIndex = 0;
             this.imageCanvas.TabStop = false;
@@ -45,16 +45,16 @@ namespace CustomBrushesMini.Controls {
             this.innerCanvas.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top | AnchorStyles.Bottom;
             this.innerCanvas.AutoScroll = true;
             this.innerCanvas.Controls.Add(this.imageCanvas);
-            this.innerCanvas.Location = new Point(0x26, 3);
+            this.innerCanvas.Location = new Point(38, 3);
             this.innerCanvas.Name = "innerCanvas";
-            this.innerCanvas.Size = new Size(0x1ba, 0x198);
+            this.innerCanvas.Size = new Size(442, 408);
             this.innerCanvas.TabIndex = 2;
 
             this.zoomControl.Location = new Point(3, 3);
             this.zoomControl.Maximum = 20;
             this.zoomControl.Minimum = 1;
             this.zoomControl.Name = "zoomControl";
-            this.zoomControl.Size = new Size(0x1d, 0xac);
+            this.zoomControl.Size = new Size(29, 172);
             this.zoomControl.TabIndex = 1;
             this.zoomControl.Value = 10;
             this.zoomControl.ValueChanged += new EventHandler(this.zoomControl_ValueChanged);
@@ -63,7 +63,7 @@ namespace CustomBrushesMini.Controls {
             base.Controls.Add(this.innerCanvas);
             base.Controls.Add(this.zoomControl);
             base.Name = "Canvas";
-            base.Size = new Size(0x1e3, 0x1a5);
+            base.Size = new Size(483, 421);
             base.Load += new EventHandler(this.Canvas_Load);
             ((ISupportInitialize) this.imageCanvas).EndInit();
             this.innerCanvas.ResumeLayout(false);
