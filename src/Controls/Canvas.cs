@@ -194,24 +194,22 @@ namespace CustomBrushesMini.Controls
                         int offsetx = (int) drawpoint.X;
                         int offsety = (int) drawpoint.Y;
 
-                        // Here x walks rows and y walks columns, and the brush surface is read as
-                        // [column, row].
-                        for (int x = 0; x < usesurface.Height; x++)
+                        for (int y = 0; y < usesurface.Height; y++)
                         {
-                            int drawing_canvas_y = offsety + x;
+                            int drawing_canvas_y = offsety + y;
 
                             if (drawing_canvas_y > CanvasImage.Height - 1 || drawing_canvas_y < 0)
                                 continue; // if we're wanting to paint outside the canvas, go away.
 
-                            for (int y = 0; y < usesurface.Width; y++)
+                            for (int x = 0; x < usesurface.Width; x++)
                             {
-                                int drawing_canvas_x = offsetx + y;
+                                int drawing_canvas_x = offsetx + x;
 
                                 if (drawing_canvas_x > CanvasImage.Width - 1 || drawing_canvas_x < 0)
                                     continue; // if we're painting outside the canvas, go away :p
 
                                 CanvasImage[drawing_canvas_x, drawing_canvas_y] =
-                                    normal.Apply(CanvasImage[drawing_canvas_x, drawing_canvas_y], usesurface[y, x]);
+                                    normal.Apply(CanvasImage[drawing_canvas_x, drawing_canvas_y], usesurface[x, y]);
                             }
                         }
 
