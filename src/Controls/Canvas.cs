@@ -89,15 +89,13 @@ namespace CustomBrushesMini.Controls
         /// </summary>
         private float Translate(float thevalue)
         {
-            float num2 = thevalue*10;
-            return (num2/zoomControl.Value);
+            return thevalue*10/zoomControl.Value;
         }
 
         private int TranslateCoordsForCanvas(float maxnum)
         {
             float onepercent = maxnum/100;
-            float fifty = zoomControl.Value*onepercent;
-            return (int) (fifty);
+            return (int) (zoomControl.Value*onepercent);
         }
 
         private float GetSpacing(MouseEventArgs e)
@@ -161,7 +159,7 @@ namespace CustomBrushesMini.Controls
                 // steps.
                 if (i > 20)
                 {
-                    myinc = (float) i/10;
+                    myinc = i/10;
                 }
                 // distdelta carries over between mouse events, so spacing is kept across separate
                 // moves.
