@@ -65,12 +65,12 @@ namespace CustomBrushesMini.Controls
         /// Subscribers to the host's ValueChanged are kept here and raised with this host as sender
         /// rather than the inner control.
         /// </summary>
-        EventHandler t;
+        EventHandler valueChanged;
         
         public event EventHandler ValueChanged
         {
-            add { t += value; }
-            remove { t -= value; }
+            add { valueChanged += value; }
+            remove { valueChanged -= value; }
         }
 
         protected override void Dispose(bool disposing)
@@ -133,7 +133,7 @@ namespace CustomBrushesMini.Controls
         /// </summary>
         private void NumericUpDownControl_ValueChanged(object sender, EventArgs e)
         {
-            if (t != null) t(this, new EventArgs());
+            if (valueChanged != null) valueChanged(this, new EventArgs());
         }
     }
 }
