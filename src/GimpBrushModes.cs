@@ -23,10 +23,9 @@ namespace CustomBrushesMini
                     // Only the source alpha is kept, so the brush's own colours are discarded and
                     // the primary colour shows through its transparency.
                     byte alpha = s[x, y].A;
-                    ColorBgra clr2 = new ColorBgra();
                     // ColorBgra is a struct, so this assignment copies the colour and the alpha
                     // change touches only this pixel.
-                    clr2 = clr;
+                    ColorBgra clr2 = clr;
                     clr2.A = alpha;
                     s[x, y] = clr2;
                 }
